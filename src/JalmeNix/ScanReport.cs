@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using JalmeNix.Util;
+using Util;
 
 namespace JalmeNix
 {
@@ -52,7 +52,6 @@ namespace JalmeNix
             this.pnlScanSummary.Name = "pnlScanSummary";
             this.pnlScanSummary.Size = new System.Drawing.Size(613, 370);
             this.pnlScanSummary.TabIndex = 0;
-            this.pnlScanSummary.Paint += new System.Windows.Forms.PaintEventHandler(this.pnlScanSummary_Paint);
             // 
             // btnBuyNow
             // 
@@ -132,6 +131,7 @@ namespace JalmeNix
             this.Controls.Add(this.pnlScanSummary);
             this.Name = "ScanReport";
             this.Size = new System.Drawing.Size(636, 394);
+            this.Load += new System.EventHandler(this.ScanReport_Load);
             this.pnlScanSummary.ResumeLayout(false);
             this.pnlScanSummary.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbxAdv)).EndInit();
@@ -160,10 +160,10 @@ namespace JalmeNix
             }
         }
 
-        private void pnlScanSummary_Paint(object sender, PaintEventArgs e)
+        private void ScanReport_Load(object sender, System.EventArgs e)
         {
-            // Runs on every repaint of the panel, so the status check and any notification repeat
-            // each time the panel is redrawn.
+            // Runs once, when the page loads, so the status check and its notification are shown
+            // once.
             RegistrationStatus rs = RegistrationManager.CheckRegistrationStatus();
             // For expired or invalid registrations the fix button stays as the designer left it,
             // disabled, and the purchase offer and sidebar stay shown.
