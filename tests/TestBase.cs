@@ -76,12 +76,16 @@ namespace JalmeNix.Tests
             }
         }
 
-        /// <summary>Shows the control in a form and lets it load.</summary>
+        /// <summary>Shows the form, or the page in a form, and lets it load.</summary>
         protected static Form Host(Control page)
         {
-            Form form = new Form();
-            form.ClientSize = page.Size;
-            form.Controls.Add(page);
+            Form form = page as Form;
+            if (form == null)
+            {
+                form = new Form();
+                form.ClientSize = page.Size;
+                form.Controls.Add(page);
+            }
             form.Show();
             Pump();
             return form;

@@ -153,8 +153,9 @@ namespace JalmeNix
 
         private void ivIgnoreList_DrawSubItem(object sender, DrawListViewSubItemEventArgs e)
         {
-            // Shades even rows only (0, 2, 4, ...), giving alternating row colours.
-            if (e.ItemIndex % 2 == 0)
+            // Shades even rows only (0, 2, 4, ...), giving alternating row colours. The colour is set
+            // only once: setting it repaints the row, which would draw it again without end.
+            if (e.ItemIndex % 2 == 0 && e.SubItem.BackColor != Color.FromArgb(0xFC, 0xEF, 0xD5))
             {
                 e.SubItem.BackColor = Color.FromArgb(0xFC, 0xEF, 0xD5);
             }
