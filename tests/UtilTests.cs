@@ -52,8 +52,7 @@ namespace JalmeNix.Tests
 
             XmlDocument doc = new XmlDocument();
             doc.Load("config.dat");
-            XmlElement item = (XmlElement)doc.DocumentElement.SelectSingleNode("InfectionList").SelectSingleNode("Item");
-            Assert.Equal(1, doc.DocumentElement.SelectNodes("InfectionList/Item").Count);
+            XmlElement item = Assert.Single(doc.DocumentElement.SelectNodes("InfectionList/Item").Cast<XmlElement>());
             Assert.Equal("/b.exe", item.InnerText);
             Assert.Equal("New", item.GetAttribute("infectionType"));
             Assert.Equal("Quarantined", item.GetAttribute("cleanStatus"));
