@@ -34,7 +34,8 @@ namespace JalmeNix
         public static DialogResult ShowNotification(String message)
         {
             NotificationBox nb = new NotificationBox(message);
-            return nb.ShowDialog();
+            using (nb)
+                return nb.ShowDialog();
         }
 
         public static DialogResult ShowNotification(String message, String title, MessageBoxButtons messageType)
@@ -55,7 +56,8 @@ namespace JalmeNix
                     nb.NotificationType = MessageNotificationType.OKONLY;
                     break;
             }
-            return nb.ShowDialog();
+            using (nb)
+                return nb.ShowDialog();
         }
 
         public static DialogResult ShowNotification(String message, String title, MessageBoxButtons messageType, MessageBoxIcon icon)
@@ -76,7 +78,8 @@ namespace JalmeNix
                     nb.NotificationType = MessageNotificationType.OKONLY;
                     break;
             }
-            return nb.ShowDialog();
+            using (nb)
+                return nb.ShowDialog();
         }
         #endregion
     }

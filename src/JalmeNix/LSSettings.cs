@@ -406,6 +406,7 @@ namespace JalmeNix
 				}
 
 			}
+			dlgBrowser.Dispose ();
 		}
 
 		private void btnBrowseFile_Click (object sender, System.EventArgs e)
@@ -420,6 +421,7 @@ namespace JalmeNix
 				}
 
 			}
+			dlgBrowser.Dispose ();
 		}
 
 		/// <summary>

@@ -22,6 +22,7 @@ namespace Util
             crypto.GetNonZeroBytes(data);
             data = new byte[maxSize];
             crypto.GetNonZeroBytes(data);
+            crypto.Dispose();
             StringBuilder result = new StringBuilder(maxSize);
             foreach (byte b in data)
             {
@@ -45,6 +46,7 @@ namespace Util
             crypto.GetNonZeroBytes(data);
             data = new byte[maxSize];
             crypto.GetNonZeroBytes(data);
+            crypto.Dispose();
             StringBuilder result = new StringBuilder(maxSize);
             foreach (byte b in data)
             {
@@ -177,6 +179,7 @@ namespace Util
 
             // hash combined key and inner hash
             byte[] hashFinal = sha1.ComputeHash(outerTemp);
+            sha1.Dispose();
 
             return hashFinal;
         } // HashSHA
