@@ -148,7 +148,7 @@ namespace Util
         } // HexDecode
 
         // encode hash into HEX string representation
-        static String HashEncode(byte[] hash)
+        internal static String HashEncode(byte[] hash)
         {
             return BitConverter.ToString(hash).Replace("-", "").ToLower();
         } // HashEncode

@@ -6,13 +6,12 @@ namespace Util
 {
     public static class HashGenerator
     {
-        // keyed SHA-1 (HMAC) of the text, HEX encoded as CodeGenerator encodes its hashes
+        // keyed SHA-1 (HMAC) of the text, HEX encoded by CodeGenerator
         public static String GenerateHash(String key, String text)
         {
             using (HMACSHA1 hmac = new HMACSHA1(Encoding.ASCII.GetBytes(key)))
             {
-                byte[] hash = hmac.ComputeHash(Encoding.ASCII.GetBytes(text));
-                return BitConverter.ToString(hash).Replace("-", "").ToLower();
+                return CodeGenerator.HashEncode(hmac.ComputeHash(Encoding.ASCII.GetBytes(text)));
             }
         }
     }
