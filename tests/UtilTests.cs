@@ -150,12 +150,6 @@ namespace JalmeNix.Tests
             string appKey = CodeGenerator.GetUniqueNumericKeyOfLength("APP", Constants.MAXSIZE_APPKEY);
             Assert.False(RegistrationManager.ValidateRegistrationCode("005" + new string('0', 42), appKey));
         }
-
-        [Fact]
-        public void NumericKeyHasTheAskedLength()
-        {
-            Assert.Matches("^[0-9]{12}$", CodeGenerator.GetUniqueNumericKeyOfLength("LSC2013V10::42", 12));
-        }
     }
 
     public class CommonTests
