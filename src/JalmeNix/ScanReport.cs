@@ -102,7 +102,7 @@ namespace JalmeNix
             this.ivThreats.TabIndex = 36;
             this.ivThreats.UseCompatibleStateImageBehavior = false;
             this.ivThreats.View = System.Windows.Forms.View.Details;
-            this.ivThreats.DrawSubItem += new System.Windows.Forms.DrawListViewSubItemEventHandler(this.ivIgnoreList_DrawSubItem);
+            this.ivThreats.DrawSubItem += new System.Windows.Forms.DrawListViewSubItemEventHandler(this.ivThreats_DrawSubItem);
             // 
             // columnHeader1
             // 
@@ -151,7 +151,7 @@ namespace JalmeNix
             }
         }
 
-        private void ivIgnoreList_DrawSubItem(object sender, DrawListViewSubItemEventArgs e)
+        private void ivThreats_DrawSubItem(object sender, DrawListViewSubItemEventArgs e)
         {
             // Shades even rows only (0, 2, 4, ...), giving alternating row colours. The colour is set
             // only once: setting it repaints the row, which would draw it again without end.
