@@ -111,7 +111,7 @@ namespace Util
                     return false;
                 }
             }
-            catch(Exception ex)
+            catch (Exception)
             {
                 status = false;
             }
@@ -161,7 +161,7 @@ namespace Util
                     return false;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 status = false;
             }
@@ -219,7 +219,7 @@ namespace Util
                 doc.Save(nfs);
                 nfs.Close();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 status = false;
             }
@@ -300,7 +300,7 @@ namespace Util
                     return false;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 status = false;
             }
