@@ -194,9 +194,9 @@ namespace Util
                 }
 
                 XmlElement InfectionList = doc.CreateElement("InfectionList");
-                XmlAttribute InfectiondTime = doc.CreateAttribute("timestamp");
-                InfectiondTime.InnerText = string.Format("{0} - {1}", DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString());
-                InfectionList.Attributes.Append(InfectiondTime);
+                XmlAttribute InfectionTime = doc.CreateAttribute("timestamp");
+                InfectionTime.InnerText = string.Format("{0} - {1}", DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString());
+                InfectionList.Attributes.Append(InfectionTime);
 
                 XmlElement InfectedItem;
                 XmlAttribute type;
