@@ -54,7 +54,7 @@ namespace Util
                     td.RegistrationInfo.Description = "Schedule JalmeNix for Auto Run";
 
                     // Create an action that will launch this application whenever the trigger fires
-                    td.Actions.Add(new ExecAction(System.Windows.Forms.Application.ExecutablePath.ToString(), "AUTORUN=1", null));
+                    td.Actions.Add(new ExecAction(System.Windows.Forms.Application.ExecutablePath, "AUTORUN=1", null));
 
                     switch (schedule)
                     {
@@ -129,7 +129,7 @@ namespace Util
                 rm = new RegistryManager();
                 rm.BaseRegistryKey = Registry.CurrentUser;
                 rm.SubKey = "SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run";
-                if (!rm.Write(System.Windows.Forms.Application.ProductName.ToUpper(), System.Windows.Forms.Application.ExecutablePath.ToString()))
+                if (!rm.Write(System.Windows.Forms.Application.ProductName.ToUpper(), System.Windows.Forms.Application.ExecutablePath))
                 {
                     return false;
                 }
