@@ -110,7 +110,7 @@ namespace JalmeNix.Tests
         public void FreshInstallStartsTheTrial()
         {
             Assert.Equal(RegistrationStatus.Not_Registered, RegistrationManager.CheckRegistrationStatus());
-            Assert.Matches("^[0-9]{12}$", AppRegistry.Read(Constants.APPKEY_NAME));
+            Assert.Matches("^[0-9]{" + Constants.MAXSIZE_APPKEY + "}$", AppRegistry.Read(Constants.APPKEY_NAME));
             Assert.InRange(long.Parse(AppRegistry.Read(Constants.APPINIT_NAME)), DateTime.UtcNow.AddMinutes(-1).Ticks, DateTime.UtcNow.Ticks);
             Assert.Empty(Notices);
         }
